@@ -1,0 +1,9 @@
+/// <summary>
+/// Undefined is the default value, before the opponent kind is chosen.
+/// </summary>
+public enum RivalType
+{
+    Undefined,
+    Single,
+    Network
+}
