@@ -167,7 +167,7 @@ public class GameWindow : MyWindow
         Analytics.CustomEvent("finishGame", new Dictionary<string, object>
         {
             { "isWin", true },
-            { "bank", BankAmount },
+            { "bank", CurrentBank },
         });
         CollectAchievement();
     }
@@ -206,7 +206,7 @@ public class GameWindow : MyWindow
         Analytics.CustomEvent("finishGame", new Dictionary<string, object>
         {
             { "isWin", true },
-            { "bank", BankAmount },
+            { "bank", CurrentBank },
         });
         IsPaused = false;
         CloseMe();

@@ -49,7 +49,7 @@ public class LoosePopUp : MonoBehaviour
 		Dictionary<string, object> eventValues = new Dictionary<string, object>
             {
                 { "isWin", false },
-                { "bank", gameWindow.BankAmount }
+                { "bank", gameWindow.CurrentBank }
             };
 
 		Analytics.CustomEvent(eventName, eventValues);

@@ -13,6 +13,14 @@ public class RateScript : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        Social.localUser.Authenticate(success =>
+        {
+            InitializedAndConnected = success;
+            if (success)
+            {
+                Social.LoadAchievements(AchivementCallBack);
+            }
+        });
     }
 
     public bool IsAchievementCompleted(string achievementId)

@@ -20,7 +20,7 @@ public class ShopWindow : MyWindow
         BalanceLabel.text = GameScript.CurrentBalance.ToString();
         if(attemptsToLoadStoredata >= 4)
         {
-            StandartMessageScreen.Create(MessageType.ErrorWhilePurchase);
+            StandartMessageScreen.Create(MessageType.ErrorWhilePurchase, transform);
             yield break;
         }
 

@@ -71,6 +71,7 @@ public class UIController : MonoBehaviour {
             outWindow.Close();
             if (openeedScreens.Count > 0) {
                 openeedScreens.Last().Value.gameObject.SetActive(true);
+                FyberPluginScript.Instance.TryShowBanner();
             }
         }
     }
