@@ -365,21 +365,18 @@ namespace UnityEngine
             if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
             {
                 Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
-                var items = new List<object>();
+                IList list = type.IsArray ? Array.CreateInstance(element, (value as ICollection)?.Count ?? 0) : (IList)Activator.CreateInstance(type);
+                int index = 0;
                 foreach (object item in (IEnumerable)value ?? Array.Empty<object>())
                 {
-                    items.Add(TryCopy(element, item, map, out object itemCopy) ? itemCopy : item);
-                }
-                IList list = type.IsArray ? Array.CreateInstance(element, items.Count) : (IList)Activator.CreateInstance(type);
-                for (int i = 0; i < items.Count; i++)
-                {
+                    object itemCopy = TryCopy(element, item, map, out object copied) ? copied : item;
                     if (type.IsArray)
                     {
-                        list[i] = items[i];
+                        list[index++] = itemCopy;
                     }
                     else
                     {
-                        list.Add(items[i]);
+                        list.Add(itemCopy);
                     }
                 }
                 copy = list;

@@ -114,7 +114,10 @@ namespace UnityEngine
         {
             var component = (Component)Activator.CreateInstance(type);
             Attach(component);
-            Host.Sync(this);
+            if (component is MonoBehaviour script)
+            {
+                Host.Refresh(script);
+            }
             return component;
         }
 
