@@ -139,7 +139,7 @@ public class JobTests
 
         // An opponent one number from closing blinks and moves to the front.
         PlayerRenderer last = game.PlayersList.Cast<Transform>().Last().GetComponent<PlayerRenderer>();
-        int[] numbers = Numbers(last.Enemy.cards[1]);
+        int[] numbers = Play.Numbers(last.Enemy.cards[1]);
         int missing = numbers.First(n => !game.ShownKegs.Contains(n));
         Play.Draw(game, numbers.Where(n => n != missing).ToArray());
         Play.NextKeg(game);
@@ -166,9 +166,9 @@ public class JobTests
         Play.Start();
         game = Play.Game(GameType.Simple);
         card = Play.Cards(game)[0];
-        Play.Mark(card, Numbers(card.CardModel).Skip(1).ToArray());
+        Play.Mark(card, Play.Numbers(card.CardModel).Skip(1).ToArray());
         Assert.False(card.CompleteLines.gameObject.activeSelf);
-        Play.Mark(card, Numbers(card.CardModel)[0]);
+        Play.Mark(card, Play.Numbers(card.CardModel)[0]);
         Assert.True(card.CompleteLines.gameObject.activeSelf);
     }
 
@@ -232,8 +232,7 @@ public class JobTests
     {
         GameWindow game = Play.Game(GameType.Short);
         CardRenderer card = Play.Cards(game)[0];
-        Play.Draw(game, Play.Line(card.CardModel, 1));
-        Play.Mark(card, Play.Line(card.CardModel, 1));
+        Play.CloseLine(game, card, 1);
         Play.Click("Line1");
         Play.Click("Close");
     }
@@ -275,9 +274,8 @@ public class JobTests
         Play.Click("Close");
 
         CardRenderer card = Play.Cards(game)[0];
-        Play.Draw(game, Play.Line(card.CardModel, 1));
         Play.Draw(game, Play.Line(opponents[2].cards[0], 1));
-        Play.Mark(card, Play.Line(card.CardModel, 1));
+        Play.CloseLine(game, card, 1);
         Play.Click("Line1");
         Assert.Equal(Play.Text(GameLange.gamewindow_plain_svara_sub_title_me_and_enemyes), game.ThreeVSThree.SubTitleTwo.text);
         Assert.Equal(800, GameScript.CurrentBalance);
@@ -292,8 +290,7 @@ public class JobTests
         CardRenderer card = Play.Cards(game)[0];
         for (int line = 1; line <= 3; line++)
         {
-            Play.Draw(game, Play.Line(card.CardModel, line));
-            Play.Mark(card, Play.Line(card.CardModel, line));
+            Play.CloseLine(game, card, line);
         }
         Play.Click("Line1");
         Assert.Equal(500, game.CurrentBank);
@@ -462,8 +459,7 @@ public class JobTests
 
         GameWindow game = Play.Game(GameType.TheeVSThree);
         CardRenderer card = Play.Cards(game)[0];
-        Play.Draw(game, Play.Line(card.CardModel, 1));
-        Play.Mark(card, Play.Line(card.CardModel, 1));
+        Play.CloseLine(game, card, 1);
         Play.Click("Line1");
         Play.Log();
         Play.Click("Close");
@@ -533,10 +529,5 @@ public class JobTests
         Play.Click("free_button_01");
         Assert.Contains("Purchasing product asychronously: 'free_button_01'", Logger.Instance.Text.text);
         Assert.Contains("OnPurchaseFailed", Logger.Instance.Text.text);
-    }
-
-    static int[] Numbers(CardModel card)
-    {
-        return Enumerable.Range(1, 3).SelectMany(line => Play.Line(card, line)).ToArray();
     }
 }

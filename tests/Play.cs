@@ -120,6 +120,20 @@ static class Play
         return Enumerable.Range((line - 1) * 9, 9).Select(i => card.GetCellById(i).Num).Where(n => n != 0).ToArray();
     }
 
+    public static int[] Numbers(CardModel card)
+    {
+        return Enumerable.Range(1, 3).SelectMany(line => Line(card, line)).ToArray();
+    }
+
+    /// <summary>
+    /// Draws the numbers of one line of the player's card and taps them.
+    /// </summary>
+    public static void CloseLine(GameWindow game, CardRenderer card, int line)
+    {
+        Draw(game, Line(card.CardModel, line));
+        Mark(card, Line(card.CardModel, line));
+    }
+
     /// <summary>
     /// Counts the numbers as drawn, as the game's own list of shown kegs holds them.
     /// </summary>

@@ -251,7 +251,7 @@ public class RuleTests
         Play.Start();
         GameWindow game = Play.Game(GameType.Simple);
         CardRenderer card = Play.Cards(game)[0];
-        int[] numbers = Enumerable.Range(1, 3).SelectMany(line => Play.Line(card.CardModel, line)).ToArray();
+        int[] numbers = Play.Numbers(card.CardModel);
         Play.Draw(game, numbers.Take(3).ToArray());
         Play.Mark(card, numbers);
         Assert.True(card.CompleteLines.gameObject.activeSelf);
@@ -260,7 +260,7 @@ public class RuleTests
         Assert.Equal(400, game.CurrentBank);
         Play.Click("Close");
         Assert.False(card.CompleteLines.gameObject.activeSelf);
-        Assert.Equal(numbers.Take(3), card.cells.Where(c => c.Cell.IsSelected).Select(c => c.Cell.Num).OrderBy(n => System.Array.IndexOf(numbers, n)));
+        Assert.Equal(numbers.Take(3).OrderBy(n => n), card.cells.Where(c => c.Cell.IsSelected).Select(c => c.Cell.Num).OrderBy(n => n));
     }
 
     [Fact]
@@ -295,8 +295,7 @@ public class RuleTests
         GameWindow game = Play.Game(GameType.TheeVSThree);
         CardRenderer card = Play.Cards(game)[0];
         game.CurrentBank = 301;
-        Play.Draw(game, Play.Line(card.CardModel, 2));
-        Play.Mark(card, Play.Line(card.CardModel, 2));
+        Play.CloseLine(game, card, 2);
         Play.Click("Line2");
         Assert.Equal(1050, GameScript.CurrentBalance);
         Assert.Equal(150, GameScript.TotalMoneyWin);
