@@ -284,15 +284,15 @@ namespace UnityEngine
             {
                 return asset as T ?? (asset as GameObject)?.GetComponent<T>();
             }
+            bool sprite = typeof(T) == typeof(Sprite);
             string file = Directory.Exists(Folder)
-                ? Directory.GetFiles(Folder).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == name
-                    && (Path.GetExtension(f) == ".png") == (typeof(T) == typeof(Sprite)))
+                ? Directory.GetFiles(Folder, name + ".*").FirstOrDefault(f => (Path.GetExtension(f) == ".png") == sprite)
                 : null;
             if (file == null)
             {
                 return null;
             }
-            Object loaded = typeof(T) == typeof(Sprite) ? new Sprite() : new TextAsset(File.ReadAllText(file));
+            Object loaded = sprite ? new Sprite() : new TextAsset(File.ReadAllText(file));
             loaded.name = name;
             return loaded as T;
         }
