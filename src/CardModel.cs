@@ -112,16 +112,11 @@ public class CardModel
             }
         }
 
-        // Lines are checked in order and only the first match is reported; one remaining number
-        // sets aboutToClose for that line.
+        // Closed lines are checked first, then lines one number short, each in order; only the
+        // first match is reported, and one remaining number sets aboutToClose for that line.
         if (!line1AlreadyChecked && checkLine(1, shownKegs) == 0)
         {
             line1AlreadyChecked = true;
-            return 1;
-        }
-        if (!line1AlreadyChecked && checkLine(1, shownKegs) == 1)
-        {
-            aboutToClose = true;
             return 1;
         }
         if (!line2AlreadyChecked && checkLine(2, shownKegs) == 0)
@@ -129,15 +124,20 @@ public class CardModel
             line2AlreadyChecked = true;
             return 2;
         }
-        if (!line2AlreadyChecked && checkLine(2, shownKegs) == 1)
-        {
-            aboutToClose = true;
-            return 2;
-        }
         if (!line3AlreadyChecked && checkLine(3, shownKegs) == 0)
         {
             line3AlreadyChecked = true;
             return 3;
+        }
+        if (!line1AlreadyChecked && checkLine(1, shownKegs) == 1)
+        {
+            aboutToClose = true;
+            return 1;
+        }
+        if (!line2AlreadyChecked && checkLine(2, shownKegs) == 1)
+        {
+            aboutToClose = true;
+            return 2;
         }
         if (!line3AlreadyChecked && checkLine(3, shownKegs) == 1)
         {

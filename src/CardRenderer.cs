@@ -281,7 +281,7 @@ public class CardRenderer : MonoBehaviour {
                 List<Enemy> enemyes = new List<Enemy>();
                 foreach (Enemy e in clickedEnemyes)
                 {
-                    if (e.LastWinCard.IsAllLinesClosed())
+                    if (e.LastWinCard.IsCardClosed())
                     {
                         enemyes.Add(e);
                     }

@@ -81,6 +81,7 @@ public class GameWindow : MyWindow
 
         SpawnMyCards(allCards);
         SpawnEnemyes(allCards);
+        IsPaused = false;
         StartCoroutine(SpawnKeg());
 
         // The bank holds every player's bet. Example: bet 100 with 4 players gives 400.

@@ -30,6 +30,7 @@ public class JobTests
         Assert.Equal("Nouvelle partie", Device.Find("NewGame").GetComponentInChildren<Text>().text);
         Assert.Equal(1000, GameScript.CurrentBalance);
         Assert.NotNull(BannerAd.Shown);
+        Host.Frame();
         Assert.Contains("VirtualCurrencySuccess", Play.Log());
         Assert.True(MyStoreClass.Instance.IsInitialized());
         Assert.True(Play.Find<RateScript>().InitializedAndConnected);
@@ -418,9 +419,8 @@ public class JobTests
         Play.Click("Settings");
         Assert.Equal(912, GameScript.CurrentBalance);
         Assert.Equal(912, PlayerPrefs.GetInt("Balance"));
-        // The message opens on the screen that was on top when the coins came.
-        Play.Click("Back");
         Assert.Equal("12.7", Play.Message().MoneyChangedText.text);
+        Assert.Same(UIController.Instance.GetLastWindow().transform, Play.Message().transform.parent);
     }
 
     [Fact]
@@ -436,6 +436,21 @@ public class JobTests
     public void DeviceBackGoesOneScreenBackAndQuitsFromTheMenu()
     {
         Play.Start();
+        Play.Game(GameType.Short);
+        Play.Click("Back");
+        Host.Press(KeyCode.Escape);
+        Host.Frame();
+        Assert.Equal(WindowTag.PreGameSetting, Play.Top());
+        // The next game starts unpaused and draws.
+        Play.Click("Play");
+        GameWindow game = Play.Find<GameWindow>();
+        Play.NextKeg(game);
+        Assert.Single(game.ShownKegs);
+        Play.Click("Back");
+        Play.Click("Ok");
+        Host.Press(KeyCode.Escape);
+        Host.Frame();
+
         Play.Click("Rules");
         Play.Click("btn1");
         Host.Press(KeyCode.Escape);

@@ -25,18 +25,19 @@ public class RuleTests
     }
 
     [Fact]
-    public void CheckShortReportsLinesInOrderAndALineOneNumberShort()
+    public void CheckShortReportsClosedLinesBeforeALineOneNumberShort()
     {
         CardModel card = Card();
         card.IsEnemyCard = true;
         var drawn = new List<int> { 1, 20, 40, 60, 2, 11, 31, 51, 81 };
-        Assert.Equal(1, card.CheckShort(drawn, out bool aboutToClose, -1));
+        Assert.Equal(2, card.CheckShort(drawn, out bool aboutToClose, -1));
+        Assert.False(aboutToClose);
+        Assert.Equal(1, card.CheckShort(drawn, out aboutToClose, -1));
         Assert.True(aboutToClose);
 
         drawn.Add(80);
         Assert.Equal(1, card.CheckShort(drawn, out aboutToClose, -1));
         Assert.False(aboutToClose);
-        Assert.Equal(2, card.CheckShort(drawn, out aboutToClose, -1));
         Assert.Equal(-1, card.CheckShort(drawn, out aboutToClose, -1));
         Assert.False(card.IsAllLinesClosed());
 
@@ -261,6 +262,21 @@ public class RuleTests
         Play.Click("Close");
         Assert.False(card.CompleteLines.gameObject.activeSelf);
         Assert.Equal(numbers.Take(3).OrderBy(n => n), card.cells.Where(c => c.Cell.IsSelected).Select(c => c.Cell.Num).OrderBy(n => n));
+    }
+
+    [Fact]
+    public void AFullCardClosedWithAnOpponentsOnTheLastCardEndsTheGameInASvara()
+    {
+        Play.Start();
+        GameWindow game = Play.Game(GameType.Simple);
+        CardRenderer card = Play.Cards(game)[0];
+        Play.Draw(game, Play.Numbers(Play.Opponents(game)[0].cards[0]));
+        Play.Draw(game, Play.Numbers(card.CardModel));
+        Play.Mark(card, Play.Numbers(card.CardModel));
+        Play.Click("Full");
+        Assert.True(game.SvaraPopUp.gameObject.activeSelf);
+        // The bet of the one opponent outside the tie
+        Assert.Equal(1000, GameScript.CurrentBalance);
     }
 
     [Fact]

@@ -1,6 +1,8 @@
 // Stand-in for the FyberPlugin ad SDK (banner, interstitial, rewarded video, offer wall and free
-// coins). Nothing is shown: every request answers at once through FyberCallback.
+// coins). Nothing is shown: every request answers through FyberCallback, at once, but for free
+// coins, which answer on the next frame, as a reply from the network comes.
 using System;
+using UnityEngine;
 
 namespace FyberPlugin
 {
@@ -219,13 +221,13 @@ namespace FyberPlugin
         }
 
         /// <summary>
-        /// Answers the coins granted since the last request.
+        /// Answers the coins granted since the last request on the next frame.
         /// </summary>
         public void Request()
         {
             float delta = granted;
             granted = 0;
-            FyberCallback.Coins(delta);
+            Host.Reply(() => FyberCallback.Coins(delta));
         }
     }
 }

@@ -17,6 +17,7 @@ namespace UnityEngine
         static List<Coroutine> coroutines = new List<Coroutine>();
         static List<Object> destroyAtEndOfFrame = new List<Object>();
         static Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
+        static List<Action> replies = new List<Action>();
         static int frame;
 
         internal static KeyCode pressedKey = KeyCode.None;
@@ -74,6 +75,12 @@ namespace UnityEngine
         public static void Frame()
         {
             frame++;
+            Action[] arrived = replies.ToArray();
+            replies.Clear();
+            foreach (Action reply in arrived)
+            {
+                reply();
+            }
             var scripts = Live().SelectMany(go => go.components.OfType<MonoBehaviour>().ToArray()).ToList();
             foreach (MonoBehaviour script in scripts)
             {
@@ -111,6 +118,14 @@ namespace UnityEngine
                 DestroyNow(obj);
             }
             pressedKey = KeyCode.None;
+        }
+
+        /// <summary>
+        /// A service's reply over the network: it arrives at the start of the next frame.
+        /// </summary>
+        internal static void Reply(Action reply)
+        {
+            replies.Add(reply);
         }
 
         /// <summary>
