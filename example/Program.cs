@@ -57,6 +57,12 @@ while (!Host.HasQuit && (line = Console.ReadLine()) != null)
                 Host.Run(seconds);
             }
             break;
+        case "coins":
+            if (words.Length > 1 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float coins))
+            {
+                FyberPlugin.VirtualCurrencyRequester.Grant(coins);
+            }
+            break;
         case "back":
             Host.Press(KeyCode.Escape);
             break;
@@ -64,7 +70,7 @@ while (!Host.HasQuit && (line = Console.ReadLine()) != null)
             Console.Write(Device.Show());
             break;
         default:
-            Console.WriteLine("commands: click NAME [N], press NAME [N], release NAME [N], wait SECONDS, back, show");
+            Console.WriteLine("commands: click NAME [N], press NAME [N], release NAME [N], wait SECONDS, coins N, back, show");
             break;
     }
     Host.Frame();
