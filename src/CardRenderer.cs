@@ -254,9 +254,9 @@ public class CardRenderer : MonoBehaviour {
                 if (cardModel.IsCardClosed()
                     && enemyes.Count > 0)
                 {
-                    // The divisor is the count of opponents who did not share the win; it is zero
-                    // when all of them shared it, and the integer division would then throw.
-                    int win = GameScript.Bet / (GameScript.PlayersAmount-1 - clickedEnemyes.Count);
+                    // The divisor is the count of opponents who did not share the win, and at
+                    // least 1, so with all of them sharing it the player's share is one bet.
+                    int win = GameScript.Bet / Mathf.Max(1, GameScript.PlayersAmount-1 - clickedEnemyes.Count);
                     GameScript.CurrentBalance += win;
                     GameScript.SavePlayer();
                     gameWindow.ShowLastSvaraPopUp(true, clickedEnemyes, win);
@@ -290,7 +290,7 @@ public class CardRenderer : MonoBehaviour {
                 if (gameWindow.HasFreeCards() == false
                     && enemyes.Count > 0)
                 {
-                    int win = GameScript.Bet / (GameScript.PlayersAmount - 1 - clickedEnemyes.Count);
+                    int win = GameScript.Bet / Mathf.Max(1, GameScript.PlayersAmount - 1 - clickedEnemyes.Count);
                     GameScript.CurrentBalance += win;
                     GameScript.SavePlayer();
                     gameWindow.ShowLastSvaraPopUp(true, clickedEnemyes, win);

@@ -257,8 +257,8 @@ public class GameWindow : MyWindow
     }
 
     /// <summary>
-    /// Returns true only for a single-winner loss in Short or Simple. Every other outcome stops
-    /// draws through IsPaused and returns false.
+    /// Returns true only for a loss in Short, with a single winner, or in Simple. Every other
+    /// outcome stops draws through IsPaused and returns false.
     /// </summary>
     public bool CheckSvaraWithEnemyes(List<Enemy> enemyesWin) {
         if (GameScript.GameType == GameType.TheeVSThree)
@@ -353,8 +353,8 @@ public class GameWindow : MyWindow
             }
 
 
-            // A tie counts only when every tied enemy still has an open card. Several winners with
-            // any card fully closed fall through to false.
+            // A tie counts only when every tied enemy still has an open card. Several winners of
+            // whom any has no open card left end the game as a single winner does.
             if (enemyesWin.Count > 1 && listWithout.Count == 0)
             {
                 Debug.Log("СВАРА СРЕДИ ВРАГОВ, здесь над только проверить не последние это у них линии если да, то распиливаем среди них банк");
@@ -362,7 +362,7 @@ public class GameWindow : MyWindow
                 CurrentBank += GameScript.Bet * (GameScript.PlayersAmount - 1 - enemyesWin.Count);
                 enemyesWin.Clear();
             }
-            else if (enemyesWin.Count == 1)
+            else if (enemyesWin.Count > 0)
             {
                 ShowLoseWindow(enemyesWin);
                 return true;

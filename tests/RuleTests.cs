@@ -267,16 +267,39 @@ public class RuleTests
     [Fact]
     public void AFullCardClosedWithAnOpponentsOnTheLastCardEndsTheGameInASvara()
     {
+        // One opponent in the tie, then both: the player's share is the bet of the one opponent
+        // outside it, and at least one bet.
+        GameWindow game = null;
+        for (int sharing = 1; sharing <= 2; sharing++)
+        {
+            Play.Start();
+            game = Play.Game(GameType.Simple);
+            CardRenderer card = Play.Cards(game)[0];
+            foreach (Enemy opponent in Play.Opponents(game).Take(sharing))
+            {
+                Play.Draw(game, Play.Numbers(opponent.cards[0]));
+            }
+            Play.Draw(game, Play.Numbers(card.CardModel));
+            Play.Mark(card, Play.Numbers(card.CardModel));
+            Play.Click("Full");
+            Assert.True(game.SvaraPopUp.gameObject.activeSelf);
+            Assert.Equal(1000, GameScript.CurrentBalance);
+        }
+        Play.Click("Close");
+        Assert.Equal(WindowTag.PreGameSetting, Play.Top());
+
+        // Two opponents closing their last cards on one keg win together, and the draw stops.
         Play.Start();
-        GameWindow game = Play.Game(GameType.Simple);
-        CardRenderer card = Play.Cards(game)[0];
-        Play.Draw(game, Play.Numbers(Play.Opponents(game)[0].cards[0]));
-        Play.Draw(game, Play.Numbers(card.CardModel));
-        Play.Mark(card, Play.Numbers(card.CardModel));
-        Play.Click("Full");
-        Assert.True(game.SvaraPopUp.gameObject.activeSelf);
-        // The bet of the one opponent outside the tie
-        Assert.Equal(1000, GameScript.CurrentBalance);
+        game = Play.Game(GameType.Simple, players: 4);
+        Enemy[] opponents = Play.Opponents(game);
+        Play.Draw(game, Play.Numbers(opponents[0].cards[0]));
+        Play.Draw(game, Play.Numbers(opponents[1].cards[0]));
+        Play.NextKeg(game);
+        Assert.True(game.LooseGameObject.gameObject.activeSelf);
+        Assert.Equal(2, game.LooseGameObject.EnemyesPanel.childCount);
+        int drawn = game.ShownKegs.Count;
+        Play.NextKeg(game);
+        Assert.Equal(drawn, game.ShownKegs.Count);
     }
 
     [Fact]
