@@ -145,8 +145,8 @@ public class GameLanguage
         /// <returns>Полный текст как строка</returns>
         public static implicit operator string(TextBlock lang)
         {
-            // This throws for a default TextBlock, whose fullText is null, as GetText returns when
-            // no language is loaded.
+            // This throws for a default TextBlock, whose fullText is null; GetText gives the empty
+            // block instead.
             return lang.fullText.text;
         }
     }
@@ -245,8 +245,8 @@ public class GameLanguage
         else if (!registeredActions[text_id].Contains(action))
             registeredActions[text_id].Add(action);
 
-        // If no language is loaded, GetText returns a default block whose string conversion
-        // throws.
+        // If no language is loaded, GetText returns the empty block, so the control gets an empty
+        // text.
         action.SetText(GetText(text_id));
     }
 
@@ -275,7 +275,7 @@ public class GameLanguage
     public static TextBlock GetText(string text_id)
     {
         if (instance == null)
-            return new TextBlock();
+            return TextBlock.Empty;
 
         return instance[text_id];
     }
@@ -301,8 +301,10 @@ public class GameLanguage
     /// </summary>
     public static void OnChangeLanguage()
     {
-        // This throws if nothing was ever registered, because the dictionary is created only on
-        // the first registration.
+        // The dictionary is created only on the first registration, so before it there is nothing
+        // to reload.
+        if (registeredActions == null)
+            return;
         foreach (KeyValuePair<string, List<Localized>> item in registeredActions)
         {
             if (item.Value == null)

@@ -66,6 +66,19 @@ public class GameWindow : MyWindow
     private void OnEnable()
     {
         GameScript.BalanceUpdated += OnBalanceUpdated;
+        // A reused window first drops the last round's draws, turns, cards and enemies.
+        ShownKegs = new List<int>();
+        TursPassed = 0;
+        if (MyCards != null)
+        {
+            MyCards.ForEach(card => Destroy(card.gameObject));
+            MyCards.Clear();
+        }
+        if (Enemyes != null)
+        {
+            Enemyes.ForEach(enemy => Destroy(enemy.gameObject));
+            Enemyes.Clear();
+        }
         kegs = new List<int>();
         for (int i = 1; i <= 90; i++)
         {
@@ -82,13 +95,12 @@ public class GameWindow : MyWindow
         SpawnMyCards(allCards);
         SpawnEnemyes(allCards);
         IsPaused = false;
-        StartCoroutine(SpawnKeg());
 
         // The bank holds every player's bet. Example: bet 100 with 4 players gives 400.
         CurrentBank = GameScript.Bet * GameScript.PlayersAmount;
         BankAmount.text = (string)GameLanguage.GetText("gamewindow_bank") + CurrentBank.ToString();
         // Delay per draw: Simple 6 s, Middle 4 s, anything else 2.5 s. The coroutine reads this
-        // field on each loop.
+        // field on each loop, so it starts once the field is set.
         if (GameScript.Сomplicacy == GameComplicacy.Simple)
         {
             SPAWN_DELEY = 6f;
@@ -100,6 +112,7 @@ public class GameWindow : MyWindow
         else {
             SPAWN_DELEY = 2.5f;
         }
+        StartCoroutine(SpawnKeg());
     }
 
     private void OnDisable()
@@ -154,7 +167,7 @@ public class GameWindow : MyWindow
     {
         var windowOut = StandartMessageScreen.Create(MessageType.GameWin, transform,
             CurrentBank.ToString(),
-            WinWindowHandler);
+            CloseMe);
 
         IsPaused = true;
         // The whole bank goes to the balance, and stats are saved before achievements are

@@ -75,6 +75,10 @@ public class ThreeVsThreePopUp : MonoBehaviour {
 			{
 				SubTitleTwo.text = GameLanguage.GetText(GameLange.gamewindow_3v3_subsubtitle_2);
 			}
+			else
+			{
+				SubTitleTwo.text = GameLanguage.GetText(GameLange.gamewindow_3v3_subsubtitle_1);
+			}
 		}
 		else
 		{

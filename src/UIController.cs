@@ -97,7 +97,7 @@ public class UIController : MonoBehaviour {
         if (closePrevious && lastWindow != null)
         {
             openeedScreens.Remove(lastWindow.WindowTag);
-            Destroy(lastWindow);
+            lastWindow.Close();
         }
         else if (lastWindow != null) {
             lastWindow.gameObject.SetActive(false);

@@ -149,6 +149,14 @@ public class JobTests
         Color32 before = last.Icon.color;
         Host.Run(0.32f);
         Assert.NotEqual(before.r, ((Color32)last.Icon.color).r);
+
+        // The window shown again deals a new round.
+        UIController.Instance.GoToScreen(WindowTag.Game);
+        Play.NextKeg(game);
+        Assert.Single(game.ShownKegs);
+        Assert.Equal("Turn 1", game.TurnAmountText.text);
+        Assert.Equal(3, Play.Cards(game).Length);
+        Assert.Equal(7, Play.Opponents(game).Length);
     }
 
     [Fact]

@@ -172,6 +172,11 @@ public class RuleTests
         ui.GoToScreen("Nothing");
         Assert.Equal(WindowTag.Setting, Play.Top());
         Assert.Contains("there are no screen for tag Nothing", Play.Log());
+        // Closing the screen below destroys all of it.
+        GameObject closed = setting.gameObject;
+        ui.GoToScreen(WindowTag.Rules, null, true);
+        Host.Frame();
+        Assert.True(closed == null);
     }
 
     [Fact]
@@ -199,6 +204,14 @@ public class RuleTests
     public void LanguageTextsSplitTheTitleAndFollowAChangeWhileRegistered()
     {
         Play.Start();
+        // Before any language is loaded and any label registered.
+        typeof(GameLanguage).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        typeof(GameLanguage).GetField("registeredActions", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        GameLanguage.OnChangeLanguage();
+        Text early = new GameObject("early", typeof(Text)).GetComponent<Text>();
+        GameLanguage.RegisterName("b", early);
+        Assert.Equal(string.Empty, early.text);
+
         GameLanguage.InitFromXML("<l lang=\"XX\"><text id=\"a\">Title &lt;:&gt;\\nBody</text><text id=\"b\">plain</text><note id=\"c\">x</note></l>");
         GameLanguage.TextBlock a = GameLanguage.GetText("a");
         Assert.Equal("Title", a.titles.text);
@@ -320,6 +333,9 @@ public class RuleTests
         Play.NextKeg(game);
         Assert.Equal(700, GameScript.CurrentBalance);
         Assert.Equal(450, game.CurrentBank);
+        Play.Click("Close");
+        game.Show3Vs3PopUp(3, new List<Enemy> { Play.Opponents(game)[0] });
+        Assert.Equal(Play.Text(GameLange.gamewindow_3v3_subsubtitle_1), game.ThreeVSThree.SubTitleTwo.text);
         Play.Click("Close");
 
         Play.Draw(game, Play.Line(card, 3));
