@@ -97,8 +97,7 @@ public class CardRenderer : MonoBehaviour {
     /// </summary>
     bool CheckSimple(List<int> shownKegs)
     {
-        int result = cardModel.CheckSimple(shownKegs);
-        return result == 0;
+        return cardModel.CheckSimple(shownKegs) == 0;
     }
 
     int lastLine = -1;
@@ -350,7 +349,7 @@ public class CardRenderer : MonoBehaviour {
         GameScript.CurrentBalance -= GameScript.Bet;
         var gameWindow = FindObjectOfType<GameWindow>();
         gameWindow.CurrentBank += GameScript.Bet;
-        StandartMessageScreen screen = StandartMessageScreen.Create(MessageType.WrongDeclare, this.gameWindow.transform, GameScript.Bet.ToString(), CloseHandler);
+        StandartMessageScreen.Create(MessageType.WrongDeclare, this.gameWindow.transform, GameScript.Bet.ToString(), CloseHandler);
         GameWindow.IsPaused = true;
     }
 

@@ -18,7 +18,7 @@ public class FyberPluginScript : MonoBehaviour {
     void Start () {
         // Start runs after OnEnable, so all callbacks are subscribed before the first requests go
         // out.
-        Settings settings = Fyber.With(AppId)
+        Fyber.With(AppId)
             .WithSecurityToken(SecurityToken)
             .Start();
         IsStarted = true;

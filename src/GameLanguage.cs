@@ -105,8 +105,7 @@ public class GameLanguage
                 // The clamp keeps Substring in range before the line starts (negative time) and
                 // after the whole text is shown.
                 len = Mathf.Clamp(len, 0, fullText.text.Length);
-                string text = fullText.text.Substring(0, len);
-                return text;
+                return fullText.text.Substring(0, len);
             }
         }
 

@@ -165,7 +165,7 @@ public class GameWindow : MyWindow
 
     public void IAmWin()
     {
-        var windowOut = StandartMessageScreen.Create(MessageType.GameWin, transform,
+        StandartMessageScreen.Create(MessageType.GameWin, transform,
             CurrentBank.ToString(),
             CloseMe);
 
@@ -256,9 +256,8 @@ public class GameWindow : MyWindow
                 // Enemies are checked against every shown keg except the newest one.
                 var enemyesWin = CheckEnemyes(true);
                
-                bool res = CheckSvaraWithEnemyes(enemyesWin);
                 // True means the game ended, so no more kegs are drawn.
-                if (res) {
+                if (CheckSvaraWithEnemyes(enemyesWin)) {
                     yield break;
                 }
 

@@ -56,7 +56,7 @@ public class Localized
         // base.Equals is reference equality, so the extra checks never make two different objects
         // equal.
         return
-            base.Equals((object)obj) &&
+            base.Equals(obj) &&
             control == obj.control &&
             Text == obj.Text;
     }

@@ -111,13 +111,9 @@ public class MyStoreClass : MonoBehaviour, IStoreListener
 
     public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs args)
     {
-        string id = args.purchasedProduct.definition.id;
         if (successHandler != null)
         {
             successHandler(true, args.purchasedProduct);
-        }
-        else
-        {
         }
 
         // Return a flag indicating whether this product has completely been received, or if the application needs 

@@ -77,7 +77,7 @@ public class PreGameParametrsWindow : MyWindow
         // One bet must be covered. A balance equal to the bet is enough to start.
         if (GameScript.CurrentBalance < GameScript.Bet)
         {
-            var windowOut = StandartMessageScreen.Create(MessageType.NoMoneyError, this.transform, string.Empty, null);
+            StandartMessageScreen.Create(MessageType.NoMoneyError, this.transform, string.Empty, null);
         }
         else
         {
@@ -125,7 +125,7 @@ public class PreGameParametrsWindow : MyWindow
 
     public void handler_rivalButtonClicked()
     {
-        var winwindow = StandartMessageScreen.Create(MessageType.NetworkGame, 
+        StandartMessageScreen.Create(MessageType.NetworkGame, 
             this.transform, string.Empty, null);
     }
 

@@ -18,16 +18,16 @@ public class RulesWindow : MyWindow
         switch (buttonName)
         {
             case "btn1":
-                RuleText.text = (string)GameLanguage.GetText("rules_text_simple");
+                RuleText.text = GameLanguage.GetText("rules_text_simple");
                 break;
             case "btn2":
-                RuleText.text = (string)GameLanguage.GetText("rules_text_short");
+                RuleText.text = GameLanguage.GetText("rules_text_short");
                 break;
             case "btn3":
-                RuleText.text = (string)GameLanguage.GetText("rules_text_3vs3");
+                RuleText.text = GameLanguage.GetText("rules_text_3vs3");
                 break;
             case "btn4":
-                RuleText.text = (string)GameLanguage.GetText("rules_text_general");
+                RuleText.text = GameLanguage.GetText("rules_text_general");
                 break;
         }
     }

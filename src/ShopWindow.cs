@@ -41,7 +41,7 @@ public class ShopWindow : MyWindow
     {                           
         foreach (Product product in products ) // строим лист покупок
         {
-            GameObject _continer = (GameObject)Instantiate(ButtonPrefab); // каждый новый элемент листа добавлем в сцену
+            GameObject _continer = Instantiate(ButtonPrefab); // каждый новый элемент листа добавлем в сцену
             _continer.transform.SetParent(ButtonsContainer, false); // и выставляем его родителем окно покупок (для того что бы элемент скроллился)
 
             ShopButton _button = _continer.GetComponent<ShopButton>();
@@ -63,7 +63,7 @@ public class ShopWindow : MyWindow
         {
             int money = GetMoneyByProduct(product.definition.id);
 
-            GameScript.CurrentBalance += GetMoneyByProduct(product.definition.id);
+            GameScript.CurrentBalance += money;
             GameScript.SavePlayer();
             BalanceLabel.text = GameScript.CurrentBalance.ToString();
             StandartMessageScreen.Create(MessageType.SuccesedPrchase, transform, money.ToString());

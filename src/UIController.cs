@@ -130,8 +130,7 @@ public class UIController : MonoBehaviour {
         var windows = openeedScreens.Values.ToArray();
         if (windows.Length > 0)
         {
-            var lastWindow = windows[windows.Length - 1];
-            return lastWindow;
+            return windows[windows.Length - 1];
         }
         else {
             return null;
