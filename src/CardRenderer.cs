@@ -64,13 +64,13 @@ public class CardRenderer : MonoBehaviour {
     /// Only lights the line or full-card frame when the model reports it complete, so the player
     /// can then declare it.
     /// </summary>
-    bool TryToHightlight(Cell cellId)
+    bool TryToHightlight(Cell cell)
     {
         if (GameScript.GameType == GameType.Short)
         {
-            if (cardModel.IsLineSelected(cellId))
+            if (cardModel.IsLineSelected(cell))
             {
-                HightLightLine(cellId.LineId, true);
+                HightLightLine(cell.LineId, true);
             }
         }
         else if (GameScript.GameType == GameType.Simple)
@@ -81,9 +81,9 @@ public class CardRenderer : MonoBehaviour {
             }
         }
         else if (GameScript.GameType == GameType.TheeVSThree
-                && cardModel.IsLineSelected(cellId))
+                && cardModel.IsLineSelected(cell))
         {
-            HightLightLine(cellId.LineId, true);
+            HightLightLine(cell.LineId, true);
         }
         // Every path returns false, so the pause in CellClicked is never reached from here.
         return false;
@@ -107,9 +107,9 @@ public class CardRenderer : MonoBehaviour {
     {
         // When the model sets this flag the declaration is treated as wrong even if a line was
         // found.
-        bool linNotLast = false; // нельзя объявлять последнюю линию
-        int result = cardModel.CheckShort(shownKegs, out linNotLast, lineId);
-        if (linNotLast)
+        bool aboutToClose = false; // нельзя объявлять последнюю линию
+        int result = cardModel.CheckShort(shownKegs, out aboutToClose, lineId);
+        if (aboutToClose)
         {
             return false;
         }
@@ -184,10 +184,10 @@ public class CardRenderer : MonoBehaviour {
                         var win = gameWindow.CurrentBank/2;
                         GameScript.CurrentBalance += win;
                         GameScript.TotalMoneyWin += win;
-                        var rateSriptObj = FindObjectOfType<RateScript>();
-                        if (rateSriptObj != null)
+                        var rateScript = FindObjectOfType<RateScript>();
+                        if (rateScript != null)
                         {
-                            rateSriptObj.RegisterScore(GameScript.TotalMoneyWin);   
+                            rateScript.RegisterScore(GameScript.TotalMoneyWin);   
                         }
                         // Subtracts half again rather than the stored win, so an odd bank keeps
                         // the extra coin.

@@ -4,7 +4,7 @@ public class GameScript
 {
     public static RivalType RivalType;
 
-    public static GameComplicacy Сomplicacy = GameComplicacy.Hard;
+    public static GameComplicacy Complicacy = GameComplicacy.Hard;
 
     public static GameType GameType = GameType.Simple;
 

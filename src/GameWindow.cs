@@ -47,7 +47,7 @@ public class GameWindow : MyWindow
     private List<PlayerRenderer> Enemyes;
     private List<CardRenderer> MyCards;
     private int TursPassed;
-    private float SPAWN_DELEY = 4f;
+    private float spawnDelay = 4f;
 
 
     [HideInInspector]
@@ -57,7 +57,7 @@ public class GameWindow : MyWindow
 
     public static bool IsPaused;
 
-    private int cardRandomiserHelper;
+    private int nextCardIndex;
 
     /// <summary>
     /// Runs on every enable because the window can be reused. Each game gets a fresh keg pool and a
@@ -90,7 +90,7 @@ public class GameWindow : MyWindow
 
         // Index of the next undealt card, shared by both spawn calls, so no card goes to two
         // players. The deck needs at least CardsAmount × PlayersAmount cards.
-        cardRandomiserHelper = 0;
+        nextCardIndex = 0;
 
         SpawnMyCards(allCards);
         SpawnEnemyes(allCards);
@@ -101,16 +101,16 @@ public class GameWindow : MyWindow
         BankAmount.text = (string)GameLanguage.GetText("gamewindow_bank") + CurrentBank.ToString();
         // Delay per draw: Simple 6 s, Middle 4 s, anything else 2.5 s. The coroutine reads this
         // field on each loop, so it starts once the field is set.
-        if (GameScript.Сomplicacy == GameComplicacy.Simple)
+        if (GameScript.Complicacy == GameComplicacy.Simple)
         {
-            SPAWN_DELEY = 6f;
+            spawnDelay = 6f;
         }
-        else if (GameScript.Сomplicacy == GameComplicacy.Middle)
+        else if (GameScript.Complicacy == GameComplicacy.Middle)
         {
-            SPAWN_DELEY = 4f;
+            spawnDelay = 4f;
         }
         else {
-            SPAWN_DELEY = 2.5f;
+            spawnDelay = 2.5f;
         }
         StartCoroutine(SpawnKeg());
     }
@@ -191,26 +191,26 @@ public class GameWindow : MyWindow
     /// advance in order. Does nothing without a RateScript.
     /// </summary>
     private void CollectAchievement() {
-        var scriptRateSig = FindObjectOfType<RateScript>();
-        if (scriptRateSig == null)
+        var rateScript = FindObjectOfType<RateScript>();
+        if (rateScript == null)
         {
             return;
         }
-        scriptRateSig.RegisterScore(GameScript.TotalMoneyWin);
-        foreach (var nextChievmentName in MainGoogleRate.GAME_WIN_SEQUENCE)
+        rateScript.RegisterScore(GameScript.TotalMoneyWin);
+        foreach (var achievementName in MainGoogleRate.GAME_WIN_SEQUENCE)
         {
-            if (!scriptRateSig.IsAchievementCompleted(nextChievmentName))
+            if (!rateScript.IsAchievementCompleted(achievementName))
             {
-                scriptRateSig.RegistarAchivement(nextChievmentName, 1);
+                rateScript.RegistarAchivement(achievementName, 1);
                 break;
             }
         }
 
-        foreach (var nexthAchieveName in MainGoogleRate.GAME_COINST_WIN_SEQUENCE)
+        foreach (var achievementName in MainGoogleRate.GAME_COINST_WIN_SEQUENCE)
         {
-            if (!scriptRateSig.IsAchievementCompleted(nexthAchieveName))
+            if (!rateScript.IsAchievementCompleted(achievementName))
             {
-                scriptRateSig.RegistarAchivement(nexthAchieveName, CurrentBank);
+                rateScript.RegistarAchivement(achievementName, CurrentBank);
                 break;
             }
         }
@@ -232,7 +232,7 @@ public class GameWindow : MyWindow
     {
 
         while (true) {
-            yield return new WaitForSeconds(SPAWN_DELEY);
+            yield return new WaitForSeconds(spawnDelay);
             if (!GameWindow.IsPaused)
             {
                 // When the pool is empty, drawing stops.
@@ -275,18 +275,18 @@ public class GameWindow : MyWindow
     public bool CheckSvaraWithEnemyes(List<Enemy> enemyesWin) {
         if (GameScript.GameType == GameType.TheeVSThree)
         {
-            var aClosed = new List<Enemy>();
+            var allLinesClosed = new List<Enemy>();
             foreach (var next in enemyesWin)
             {
                 if (next.LastWinCard.IsAllLinesClosed())
                 {
-                    aClosed.Add(next);
+                    allLinesClosed.Add(next);
                 }
             }
             // More than one enemy with a fully closed card is a loss at once.
-            if (aClosed.Count > 1)
+            if (allLinesClosed.Count > 1)
             {
-                ShowLoseWindow(aClosed);
+                ShowLoseWindow(allLinesClosed);
             }
             else if (enemyesWin.Count > 1)
             {
@@ -328,18 +328,18 @@ public class GameWindow : MyWindow
         }
         else if (GameScript.GameType == GameType.Short)
         {
-            var aClosed = new List<Enemy>();
+            var allLinesClosed = new List<Enemy>();
             foreach (var next in enemyesWin)
             {
                 if (next.LastWinCard.IsAllLinesClosed())
                 {
-                    aClosed.Add(next);
+                    allLinesClosed.Add(next);
                 }
             }
 
-            if (aClosed.Count > 1)
+            if (allLinesClosed.Count > 1)
             {
-                ShowLoseWindow(aClosed);
+                ShowLoseWindow(allLinesClosed);
             }
             else if (enemyesWin.Count > 1)
             {
@@ -357,17 +357,17 @@ public class GameWindow : MyWindow
         }
         else if (GameScript.GameType == GameType.Simple)
         {
-            var listWithout = new List<Enemy>();
+            var noFreeCard = new List<Enemy>();
             foreach (var next in enemyesWin) {
                 if (!next.HasFreeCard()) {
-                    listWithout.Add(next);
+                    noFreeCard.Add(next);
                 }
             }
 
 
             // A tie counts only when every tied enemy still has an open card. Several winners of
             // whom any has no open card left end the game as a single winner does.
-            if (enemyesWin.Count > 1 && listWithout.Count == 0)
+            if (enemyesWin.Count > 1 && noFreeCard.Count == 0)
             {
                 Debug.Log("СВАРА СРЕДИ ВРАГОВ, здесь над только проверить не последние это у них линии если да, то распиливаем среди них банк");
                 InitOnlyEnemyesSvara(enemyesWin);
@@ -450,8 +450,8 @@ public class GameWindow : MyWindow
         for (int i = 0; i < GameScript.CardsAmount; i++)
         {
             var cardInstance = Instantiate(CardInstance);
-            var tempCardModel = cards[cardRandomiserHelper];
-            cardRandomiserHelper++;
+            var tempCardModel = cards[nextCardIndex];
+            nextCardIndex++;
             cardInstance.Init(tempCardModel, this);
             cardInstance.transform.SetParent(CardsList, false);
             if (MyCards == null)
@@ -463,19 +463,19 @@ public class GameWindow : MyWindow
     }
 
     /// <summary>
-    /// True while at least one of the player's cards is not closed. The counter counts open cards.
+    /// True while at least one of the player's cards is not closed.
     /// </summary>
     public bool HasFreeCards()
     {
-        int cardclosed = 0;
+        int openCards = 0;
         foreach (var card in MyCards)
         {
             if (!card.CardModel.IsCardClosed())
             {
-                cardclosed++;
+                openCards++;
             }
         }
-        return cardclosed > 0;
+        return openCards > 0;
     }
 
     /// <summary>
@@ -534,8 +534,8 @@ public class GameWindow : MyWindow
             var enemy = new Enemy(enemyIds[i]);
             for (int j = 0; j < GameScript.CardsAmount; j++)
             {
-                var tempCardModel = cards[cardRandomiserHelper];
-                cardRandomiserHelper++;
+                var tempCardModel = cards[nextCardIndex];
+                nextCardIndex++;
                 enemy.AddCard(tempCardModel);
             }
             var enemyRendererObj = Instantiate(PlayerRenderer);

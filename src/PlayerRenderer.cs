@@ -69,18 +69,18 @@ public class PlayerRenderer : MonoBehaviour {
                 }
                 case GameType.Short:
                 {
-                    bool linNotLast = false;
-                    int lineId = card.CheckShort(shownCard, out linNotLast, -1);
+                    bool aboutToClose = false;
+                    int lineId = card.CheckShort(shownCard, out aboutToClose, -1);
                     // A line only counts when the model does not report the not-last flag; that
                     // flag instead marks the card as close to winning.
-                    if (lineId != -1 && linNotLast == false)
+                    if (lineId != -1 && aboutToClose == false)
                     {
                         Enemy.LastWinCard = card;
                         Enemy.LastWinLine = lineId;
                         StopAllCoroutines();
                         isWin = true;
                     }
-                    else if (linNotLast)
+                    else if (aboutToClose)
                     {
                         HiglightCard(cardId);
                         transform.SetAsFirstSibling();
@@ -89,16 +89,16 @@ public class PlayerRenderer : MonoBehaviour {
                 }
                 case GameType.TheeVSThree:
                 {
-                    bool linNotLast = false;
-                    int lineId = card.CheckShort(shownCard, out linNotLast, -1);
-                    if (lineId != -1 && linNotLast == false)
+                    bool aboutToClose = false;
+                    int lineId = card.CheckShort(shownCard, out aboutToClose, -1);
+                    if (lineId != -1 && aboutToClose == false)
                     {
                         Enemy.LastWinCard = card;
                         Enemy.LastWinLine = lineId;
                         StopAllCoroutines();
                         isWin = true;
                     }
-                    else if (linNotLast)
+                    else if (aboutToClose)
                     {
                         HiglightCard(cardId);
                         transform.SetAsFirstSibling();

@@ -20,7 +20,7 @@ public class PreGameParametrsWindow : MyWindow
         GameScript.BalanceUpdated += OnBalanceUpdated;
 
         CurentBalance.text = (string)GameLanguage.GetText("pregame_balance") + ": " + GameScript.CurrentBalance.ToString();
-        switch (GameScript.Сomplicacy)
+        switch (GameScript.Complicacy)
         {
             case GameComplicacy.Simple:
                 Сomplicacy.SelectButton("one");
@@ -105,7 +105,7 @@ public class PreGameParametrsWindow : MyWindow
         // Clamped to 1..3 before the cast. Toggle values must match GameComplicacy's numeric
         // values.
         int newVal = Mathf.Clamp(val, 1, 3);
-        GameScript.Сomplicacy = (GameComplicacy)newVal;
+        GameScript.Complicacy = (GameComplicacy)newVal;
     }
 
     public void handler_gameTypeClicked(int val)

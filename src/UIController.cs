@@ -111,8 +111,8 @@ public class UIController : MonoBehaviour {
             window.gameObject.SetActive(true);
         }
         else {
-            var screenPrefabOut = Array.Find(screenPrefabs, val => (val.WindowTag == screenName));
-            window = Instantiate(screenPrefabOut);
+            var screenPrefab = Array.Find(screenPrefabs, val => (val.WindowTag == screenName));
+            window = Instantiate(screenPrefab);
             openeedScreens.Add(screenName, window);
         }
         // The banner is hidden on every screen except the main menu.

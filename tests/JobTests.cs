@@ -69,7 +69,7 @@ public class JobTests
     public void PreGameShowsTheStoredSettingsAndChangesThem()
     {
         Play.Start();
-        GameScript.Сomplicacy = GameComplicacy.Middle;
+        GameScript.Complicacy = GameComplicacy.Middle;
         Play.Click("NewGame");
         Assert.True(Play.Selected("Medium") && Play.Selected("Simple") && Play.Selected("OneCard"));
         Assert.False(Play.Selected("Hard"));
@@ -79,7 +79,7 @@ public class JobTests
         Play.Click("ThreeCards");
         Play.Click("BetUp");
         Play.Click("PlayersUp");
-        Assert.Equal(GameComplicacy.Simple, GameScript.Сomplicacy);
+        Assert.Equal(GameComplicacy.Simple, GameScript.Complicacy);
         Assert.Equal(GameType.Short, GameScript.GameType);
         Assert.Equal(3, GameScript.CardsAmount);
         Assert.Equal(125, GameScript.Bet);
@@ -119,7 +119,7 @@ public class JobTests
     public void ARoundDealsTheDeckAndDrawsKegsAtThePace()
     {
         Play.Start();
-        GameScript.Сomplicacy = GameComplicacy.Middle;
+        GameScript.Complicacy = GameComplicacy.Middle;
         GameWindow game = Play.Game(GameType.Simple, players: 8, cards: 3);
         Enemy[] opponents = Play.Opponents(game);
         Assert.Equal(7, opponents.Length);
