@@ -246,10 +246,6 @@ public class GameWindow : MyWindow
                 CurentKeg = kegs[random];
                 kegs.Remove(CurentKeg);
                 KegText.text = CurentKeg.ToString();
-                if (ShownKegs == null)
-                {
-                    ShownKegs = new List<int>();
-                }
                 //register keg to latest s
                 AddToLastestCard();
                 ShownKegs.Add(CurentKeg);
@@ -495,10 +491,6 @@ public class GameWindow : MyWindow
     }
 
     private void AddToLastestCard() {
-        if (ShownKegs == null)
-        {
-            return;
-        }
         if (ShownKegs.Count > 0)
         {
             Lastcard1.text = ShownKegs[ShownKegs.Count - 1].ToString();
